@@ -1,0 +1,5 @@
+namespace Dortavex {
+    abstract class Banner : Ad {
+        public Banner() {}
+    }
+}

@@ -1,0 +1,5 @@
+namespace Dortavex {
+    public abstract class Interstitial : Ad {
+        public Interstitial () {}
+    }
+}

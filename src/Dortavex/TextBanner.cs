@@ -1,0 +1,17 @@
+using System;
+
+namespace Dortavex {
+    class TextBanner : Banner {
+
+        public TextBanner() {}
+
+        private string headLine { get; set; }
+        private string shortText { get; set; }
+        private string longText { get; set; }
+        private string iconUrl { get; set; }
+
+        override public Uri getMediaUri() {
+            return new Uri(this.iconUrl);
+        }
+    }
+}
