@@ -1,0 +1,5 @@
+public enum AngelState {
+	APPEAR,
+	IDLE,
+	DISAPPEAR
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The tutorial's hero.
+/// </summary>
+public class StickInTut : MonoBehaviour {
+}
