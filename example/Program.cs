@@ -3,6 +3,7 @@
 using System;
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
+using Dortavex;
 using StandIn;
 using UnityEngine;
 
@@ -11,7 +12,7 @@ public static class Program {
 	static PlayScene scene;
 	static object bossState;
 
-	public static void Main () {
+	public static void Main (string[] args) {
 		ObscuredPrefs.SetBool ("SoundOn", true);
 		scene = new PlayScene ();
 		GameController controller = scene.controller;
@@ -32,6 +33,14 @@ public static class Program {
 		}
 		Play (7f);
 		Console.WriteLine ("Boss 1 beaten " + ObscuredPrefs.GetInt ("KillBoss1In1Game") + " time(s); stage " + controller.lastScene + ": " + controller.killToBoss + " kills bring the boss");
+
+		// Between stages, an interstitial from the ad server (see the README for its stand-in).
+		AdLoader.serverAddress = args.Length > 0 ? args[0] : "http://127.0.0.1:5080";
+		var ads = new AdScene ();
+		ads.ad.LoadAd (new AdRequest { sdkKey = "example-sdk" });
+		ads.WaitForLoad ();
+		ads.ad.ShowAd ();
+		Engine.Tap (ads.adButton);
 	}
 
 	/// <summary>

@@ -13,6 +13,8 @@ namespace Dortavex {
 
         public OnAdRequestDone CallBack { get; set; }
 
+        public static string serverAddress { get; set; } = "http://api2.adserver.example";
+
         public void Send(AdRequest ar) {
             Uri uri = this.BuildUri(ar);
             HTTPManager.ConnectTimeout  = TimeSpan.FromSeconds(30);
@@ -55,7 +57,7 @@ namespace Dortavex {
                 screemMode = ar.scrOrient.ToString();
             }
     
-            string baseUrl = "http://api2.adserver.example/v2/ad/show";
+            string baseUrl = serverAddress + "/v2/ad/show";
             string strUri = "/" + sdkKey + "/" + clientkey + "/" + screemMode;
             Uri uri = new Uri(baseUrl + strUri);
             return uri;

@@ -1,0 +1,13 @@
+namespace Dortavex {
+    public interface AdListener {
+        void onAdClosed();
+
+        void onAdFailedToLoad(string mess);
+
+        void onAdLoaded();
+
+        void onAdOpened();
+
+        void onAdStart();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Dortavex {
+    public enum AdType {
+        ImageBanner,
+        TextBanner,
+        ImageInterstitial,
+        TextInterstitial,
+        VideoInterstitial
+    }
+}

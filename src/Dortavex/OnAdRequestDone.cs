@@ -1,0 +1,3 @@
+namespace Dortavex {
+    public delegate void OnAdRequestDone(int code, string mess, Ad ad);
+}

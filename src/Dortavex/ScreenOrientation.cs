@@ -1,0 +1,6 @@
+namespace Dortavex {
+    public enum ScreenOrientation {
+        Portrait,
+        Lanscape
+    }
+}
