@@ -183,6 +183,7 @@ public class GameTests {
 		Assert.True (scene.stickHero.tamKhoa);
 	}
 
+	// Find gives the first active match, so each found item is renamed to reach the next.
 	static BonusBossItem[] RewardItems () {
 		var items = new BonusBossItem[3];
 		for (int i = 0; i < 3; i++) {
