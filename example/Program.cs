@@ -49,13 +49,13 @@ public static class Program {
 	static void Play (float seconds) {
 		// The blood effects' particles end and the engine hides them.
 		scene.controller.mauQuaiList.ForEach (blood => blood.SetActive (false));
+		Animator effect = scene.switchSceneEffect.GetComponent<Animator> ();
 		for (int i = 0; i < Math.Round (seconds / 0.02f); i++) {
 			Engine.Step (0.02f);
 			GameObject bossObject = GameObject.FindGameObjectWithTag (Tags.boss12);
 			if (bossObject) {
 				Animate (bossObject.GetComponent<Boss12> ());
 			}
-			Animator effect = scene.switchSceneEffect.GetComponent<Animator> ();
 			if (effect.lastTrigger == scene.hash.thuNho) {
 				effect.lastTrigger = 0;
 				scene.switchSceneEffect.gameObject.SendMessage ("SwitchScene");
