@@ -45,8 +45,8 @@ public class BomBoss3 : MonoBehaviour {
 		batLai = false;
 		hit = false;
 		rigid2D.gravityScale = 5;
-		if (boomEffect) {
-			boomEffect.SetActive(false);
+		if (initedEffect) {
+			initedEffect.SetActive(false);
 		}
 	}
 	void EnableHit () {

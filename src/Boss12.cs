@@ -159,6 +159,7 @@ public class Boss12 : MonoBehaviour {
 			}
 			bossState = BossState.APSAT;
 		} else {
+			yield return new WaitForSeconds(3);
 			if (gameController.gameOver) {
 				yield break;
 			}

@@ -40,13 +40,19 @@ public class HeroSkills : MonoBehaviour {
 		if (col.CompareTag (Tags.enemyTag)) {
 			col.GetComponent<Monster> ().Hit (hitCase);
 			stickHero.multiKill++;
-			enemyBlood.transform.position = col.transform.position + Vector3.up + Vector3.right*0.5f;
+			if (enemyBlood) {
+				enemyBlood.transform.position = col.transform.position + Vector3.up + Vector3.right*0.5f;
+			}
 		} else if (col.CompareTag (Tags.boss12)) {
 			col.GetComponent<Boss12> ().Hit (damage);
-			enemyBlood.transform.position = col.transform.position + Vector3.up + Vector3.right*0.5f;
+			if (enemyBlood) {
+				enemyBlood.transform.position = col.transform.position + Vector3.up + Vector3.right*0.5f;
+			}
 		} else if (col.CompareTag (Tags.boss3)) {
 			col.GetComponent<Boss3> ().Hit (damage);
-			enemyBlood.transform.position = col.transform.position + Vector3.up + Vector3.right*0.5f;
+			if (enemyBlood) {
+				enemyBlood.transform.position = col.transform.position + Vector3.up + Vector3.right*0.5f;
+			}
 		}
 		// Counts every new collider, including ones with none of the handled tags.
 		hitCounter++;

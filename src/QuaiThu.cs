@@ -61,13 +61,19 @@ public class QuaiThu : MonoBehaviour {
 			hitCase = Random.Range (1, 4);
 			col.GetComponent<Monster> ().Hit (hitCase);
 			stickHero.multiKill++;
-			enemyBlood.transform.position = col.transform.position + Vector3.up + Vector3.right*0.5f;
+			if (enemyBlood) {
+				enemyBlood.transform.position = col.transform.position + Vector3.up + Vector3.right*0.5f;
+			}
 		} else if (col.CompareTag (Tags.boss12)) {
 			col.GetComponent<Boss12> ().Hit (damage);
-			enemyBlood.transform.position = col.transform.position + Vector3.up + Vector3.right*0.5f;
+			if (enemyBlood) {
+				enemyBlood.transform.position = col.transform.position + Vector3.up + Vector3.right*0.5f;
+			}
 		} else if (col.CompareTag (Tags.boss3)) {
 			col.GetComponent<Boss3> ().Hit (damage);
-			enemyBlood.transform.position = col.transform.position + Vector3.up + Vector3.right*0.5f;
+			if (enemyBlood) {
+				enemyBlood.transform.position = col.transform.position + Vector3.up + Vector3.right*0.5f;
+			}
 		}
 		hitCounter++;
 		stickHero.MultiHitCounter (hitCounter);

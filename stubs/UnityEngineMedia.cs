@@ -88,6 +88,9 @@ namespace UnityEngine {
 
 		public bool isDone { get { return download.IsCompleted; } }
 
+		// Null unless the download failed.
+		public string error { get { return download.IsFaulted ? download.Exception.GetBaseException ().Message : null; } }
+
 		public Texture2D texture {
 			get {
 				var texture = new Texture2D (0, 0);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using BestHTTP;
 using Dortavex;
 using StandIn;
@@ -66,6 +67,11 @@ public class AdTests {
         AdLoader.serverAddress = "http://127.0.0.1:" + FreePort();
         scene.ad.LoadAd(new AdRequest { sdkKey = "game" });
         Assert.Equal(new[] { "onAdStart", "onAdFailedToLoad ad_load_fail", "onAdFailedToLoad refused: the request carries no sdk key of its own", "onAdFailedToLoad request_fail" }, scene.log.calls);
+
+        var missingMedia = new AdScene();
+        typeof(InterstitialAd).GetMethod("OnAdRequestDone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(missingMedia.ad, new object[] { 0, "ok", Ad.JsonToAd("{\"type\":2,\"imageUrl\":\"" + server + "/image/none\"}") });
+        missingMedia.WaitForLoad();
+        Assert.Equal(new[] { "onAdStart", "onAdFailedToLoad request_fail" }, missingMedia.log.calls);
     }
 
     [Fact]
@@ -95,6 +101,7 @@ public class AdTests {
         Assert.Contains(server + "/v2/ad/show/game/player/Portrait", output.ToString());
         Assert.Contains(server + "/v2/ad/show/sdkKey/clientKey/Portrait", output.ToString());
         Assert.Equal(new[] { "0 ok " + server + "/image/Portrait.png", "2 refused: the request carries no sdk key of its own ", "1 request_fail " }, results);
+        Assert.Equal(new Uri(server + "/icon.png"), Ad.JsonToAd("{\"type\":1,\"iconUrl\":\"" + server + "/icon.png\"}").getMediaUri());
     }
 
     [Fact]

@@ -217,6 +217,28 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void Boss12ThrowsFireballsThreeSecondsApartWhenTheRollIsNotOne () {
+		scene.controller.bosses[0].GetComponent<Boss12> ().minRateAttack2 = 2;
+		Boss12 boss = SpawnBoss (0);
+		Animator anim = boss.GetComponent<Animator> ();
+		int throws = 0;
+		for (int i = 0; i < 500; i++) {
+			Engine.Step (0.02f);
+			if (anim.lastTrigger == scene.hash.bossATK2) {
+				throws++;
+				anim.lastTrigger = 0;
+			}
+		}
+		Assert.Equal (2, throws);
+		boss.GetComponent<BoxCollider2D> ().enabled = false;
+		Engine.Run (4f);
+		Assert.NotEqual (scene.hash.bossATK2, anim.lastTrigger);
+		boss.GetComponent<BoxCollider2D> ().enabled = true;
+		Engine.Run (3f);
+		Assert.Equal (scene.hash.bossATK2, anim.lastTrigger);
+	}
+
+	[Fact]
 	public void HeroSkillsKillMonstersOncePerSwingAndCountCombo () {
 		Monster first = scene.monsters[0];
 		scene.Swing (first, first, scene.monsters[1]);
@@ -233,6 +255,11 @@ public class GameTests {
 		scene.stickHero.skill2InUse = false;
 		scene.Swing ();
 		Assert.Equal ("", scene.stickHero.comboText.text);
+
+		scene.controller.mauQuaiList.ForEach (blood => blood.SetActive (true));
+		scene.Swing (scene.monsters[2]);
+		Assert.False (scene.monsters[2].gameObject.activeSelf);
+		Assert.Equal ("1 Hits", scene.stickHero.comboText.text);
 	}
 
 	[Fact]
@@ -287,6 +314,11 @@ public class GameTests {
 		beast.SendMessage ("DisableBox2D");
 		Assert.False (beast.GetComponent<BoxCollider2D> ().enabled);
 		Assert.Equal ("2 Kills", scene.stickHero.multiKillText.text);
+
+		scene.controller.mauQuaiList.ForEach (blood => blood.SetActive (true));
+		beast.SendMessage ("EnableBox2D");
+		beast.SendMessage ("OnTriggerEnter2D", scene.monsters[2].GetComponent<Collider2D> ());
+		Assert.False (scene.monsters[2].gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -59,6 +59,9 @@ namespace Dortavex {
             try {
                 string text = System.IO.File.ReadAllText(getAdPath());
                 this.ad = Ad.JsonToAd(text) as Interstitial;
+                if (this.ad == null) {
+                    return;
+                }
 
                 byte[] dataImage = System.IO.File.ReadAllBytes(getAdMediaPath());
                 Texture2D texture = new Texture2D(ad.width, ad.height);
@@ -152,13 +155,18 @@ namespace Dortavex {
             while(!www.isDone) {
                 yield return www;
             }
+            if (www.error != null) {
+                www.Dispose();
+                Listener.onAdFailedToLoad("request_fail");
+                yield break;
+            }
             if (ad.getAdType() != AdType.VideoInterstitial) {
                 adMedia.texture = new Texture2D(www.texture.width, www.texture.height, TextureFormat.ARGB32, false);
                 isLoaded = true;
                 www.LoadImageIntoTexture(adMedia.texture as Texture2D);
-                www.Dispose();
-                www = null;
             }
+            www.Dispose();
+            www = null;
             this.adMedia.SetNativeSize();
             this.GetComponent<Animator>().SetBool("isShow", true);
             Listener.onAdLoaded();

@@ -8,7 +8,7 @@ namespace Dortavex {
         private string headLine { get; set; }
         private string shortText { get; set; }
         private string longText { get; set; }
-        private string iconUrl { get; set; }
+        public string iconUrl { get; set; }
 
         override public Uri getMediaUri() {
             return new Uri(this.iconUrl);
