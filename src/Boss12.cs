@@ -286,7 +286,7 @@ public class Boss12 : MonoBehaviour {
 		for (int i = 0; i < 3; i ++) {
 			// Three rewards are spread across x -1..1 and y -0.5..1.5 around the boss; the index i
 			// also sets each item's kind.
-			GameObject go = Instantiate(bonusItem, bossTrans.position + new Vector3(i-1, i - 0.5f, 0), Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(bonusItem, bossTrans.position + new Vector3(i-1, i - 0.5f, 0), Quaternion.identity);
 			BonusBossItem bomBoss = go.GetComponent<BonusBossItem>();
 			bomBoss.stickHero = stickHero;
 			bomBoss.gameController = gameController;

@@ -36,7 +36,7 @@ namespace Dortavex {
             JsonData array = json["data"];
             Ad ad = null;
             if (status == 0) {
-                ad = Ad.JsonToAd((JsonData)array);
+                ad = Ad.JsonToAd(array);
             }
              
             this.CallBack(status, message, ad);
