@@ -42,8 +42,7 @@ public class Arrow : MonoBehaviour {
 		heroPos += new Vector3(heroPos.x - trans.position.x, heroPos.y - trans.position.y, 0);
 
 		Vector3 direct = trans.position - heroPos;
-		Quaternion rotation = Quaternion.LookRotation(direct);
-		trans.rotation = rotation;
+		trans.rotation = Quaternion.LookRotation(direct);
 		// LookRotation tips the forward axis toward the flight line; its pitch is moved onto z so
 		// the 2D sprite points along its path.
 		trans.eulerAngles = new Vector3(0, 0, - trans.eulerAngles.x);

@@ -46,9 +46,8 @@ public class VibrateCam : MonoBehaviour {
 		if(amplitude < 0) amplitude = 0;
 		// Mathf.Cos takes radians, so 90 per second is a fast oscillation, not a quarter turn.
 		phase += angularSpeed * Time.deltaTime;
-		float tempPos = originalY + Mathf.Cos(phase) * amplitude;
 		Vector3 tempVec3 = trans.position;
-		tempVec3.y = tempPos;
+		tempVec3.y = originalY + Mathf.Cos(phase) * amplitude;
 		trans.position = tempVec3;
 	}
 

@@ -59,8 +59,7 @@ namespace Dortavex {
     
             string baseUrl = serverAddress + "/v2/ad/show";
             string strUri = "/" + sdkKey + "/" + clientkey + "/" + screemMode;
-            Uri uri = new Uri(baseUrl + strUri);
-            return uri;
+            return new Uri(baseUrl + strUri);
         }
     }
 }
