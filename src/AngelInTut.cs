@@ -37,7 +37,7 @@ public class AngelInTut : MonoBehaviour {
         anim.SetTrigger(hash.angelFly);
         trans.position = Vector3.MoveTowards(trans.position, new Vector3(heroTrans.position.x - 1.2f, heroTrans.position.y + 2f, 2f), appearSpeed * Time.deltaTime);
 
-        // This is the same point that line 42 moves toward.
+        // This is the same point that the line above moves toward.
         if ((trans.position - new Vector3(heroTrans.position.x - 1.2f, heroTrans.position.y + 2f, 2f)).magnitude < 0.1f) {
           angelState = AngelInTutState.IDLE;
           anim.SetTrigger(hash.angelIdle);

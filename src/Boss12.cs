@@ -287,10 +287,10 @@ public class Boss12 : MonoBehaviour {
 			// Three rewards are spread across x -1..1 and y -0.5..1.5 around the boss; the index i
 			// also sets each item's kind.
 			GameObject go = Instantiate(bonusItem, bossTrans.position + new Vector3(i-1, i - 0.5f, 0), Quaternion.identity);
-			BonusBossItem bomBoss = go.GetComponent<BonusBossItem>();
-			bomBoss.stickHero = stickHero;
-			bomBoss.gameController = gameController;
-			bomBoss.SetKindItem(i, bonusValue);
+			BonusBossItem bonusBossItem = go.GetComponent<BonusBossItem>();
+			bonusBossItem.stickHero = stickHero;
+			bonusBossItem.gameController = gameController;
+			bonusBossItem.SetKindItem(i, bonusValue);
 		}
 		
 	}
