@@ -152,17 +152,13 @@ public class Boss12 : MonoBehaviour {
 		// Random.Range on ints leaves out the max, so the dive only happens when the range
 		// includes 1; any other roll leads to the fireball attack.
 		int rateAttack = Random.Range(minRateAttack2, maxRateAttack2);
+		yield return new WaitForSeconds(3);
+		if (gameController.gameOver) {
+			yield break;
+		}
 		if (rateAttack == 1) {
-			yield return new WaitForSeconds(3);
-			if (gameController.gameOver) {
-				yield break;
-			}
 			bossState = BossState.APSAT;
 		} else {
-			yield return new WaitForSeconds(3);
-			if (gameController.gameOver) {
-				yield break;
-			}
 			// kiem tra xem co phai dang bi hit hay khong
 			// tuc la neu dang tan cong stickhero nem lua` se khong chin^h xac
 			if (box2D.enabled) {
