@@ -68,7 +68,7 @@ namespace Dortavex {
                 texture.LoadImage(dataImage);
                 this.adMedia.texture = texture;
 
-                if (this.ad != null && dataImage != null) {
+                if (dataImage != null) {
                     this.isLoaded = true;
                     Listener.onAdLoaded();
                 }
